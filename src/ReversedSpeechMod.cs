@@ -1,5 +1,7 @@
 using MelonLoader;
 
+[assembly: MelonInfo(typeof(MimesisReversedSpeech.ReversedSpeechMod), "Mimesis Reversed Speech", "1.0.0", "example")]
+
 namespace MimesisReversedSpeech
 {
     public class ReversedSpeechMod : MelonMod
